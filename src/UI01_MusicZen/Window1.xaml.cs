@@ -575,8 +575,8 @@ namespace UI01_MusicZen
             {
 
                 rdel = new RijndaelManaged();
-                String rdelPassword = "ENCRYPTION_PASSWORD_PLACEHOLDER";
-                byte[] rdelSalt = Encoding.UTF8.GetBytes("ENCRYPTION_SALT_PLACEHOLDER");
+                String rdelPassword = "<encryption-password>";
+                byte[] rdelSalt = Encoding.UTF8.GetBytes("<encryption-salt>");
                 Rfc2898DeriveBytes key = new Rfc2898DeriveBytes(rdelPassword, rdelSalt);
                 rdel.IV = key.GetBytes(rdel.BlockSize / 8);
                 rdel.Key = key.GetBytes(rdel.KeySize / 8);
@@ -611,8 +611,8 @@ namespace UI01_MusicZen
             try
             {
                 rdel = new RijndaelManaged();
-                String rdelPassword = "ENCRYPTION_PASSWORD_PLACEHOLDER";
-                byte[] rdelSalt = Encoding.UTF8.GetBytes("ENCRYPTION_SALT_PLACEHOLDER");
+                String rdelPassword = "<encryption-password>";
+                byte[] rdelSalt = Encoding.UTF8.GetBytes("<encryption-salt>");
                 Rfc2898DeriveBytes key = new Rfc2898DeriveBytes(rdelPassword, rdelSalt);
                 rdel.IV = key.GetBytes(rdel.BlockSize / 8);
                 rdel.Key = key.GetBytes(rdel.KeySize / 8);
