@@ -331,7 +331,7 @@ namespace UI01_MusicZen
 
                                                 }
 
-                                                catch (Exception ex)
+                                                catch (Exception ex) when ((ex.HResult & 0xFFFF) != 39 && (ex.HResult & 0xFFFF) != 112)
                                                 {
                                                     write_to_error_file("This file did not moved. Could not create directory:    " + song, obj.destination);
                                                     directoryNotCreatedCount++;
@@ -362,7 +362,7 @@ namespace UI01_MusicZen
 
                                                 }
 
-                                                catch (Exception ex)
+                                                catch (Exception ex) when ((ex.HResult & 0xFFFF) != 39 && (ex.HResult & 0xFFFF) != 112)
                                                 {
                                                     write_to_error_file("This file did not copy. Could not create directory:    " + song, obj.destination);
                                                     directoryNotCreatedCount++;
@@ -546,7 +546,7 @@ namespace UI01_MusicZen
 
                                                 }
 
-                                                catch (Exception ex)
+                                                catch (Exception ex) when ((ex.HResult & 0xFFFF) != 39 && (ex.HResult & 0xFFFF) != 112)
                                                 {
                                                     write_to_error_file("This file did not moved. Could not create directory:    " + song, obj.destination);
                                                     directoryNotCreatedCount++;
@@ -576,7 +576,7 @@ namespace UI01_MusicZen
 
                                                 }
 
-                                                catch (Exception ex)
+                                                catch (Exception ex) when ((ex.HResult & 0xFFFF) != 39 && (ex.HResult & 0xFFFF) != 112)
                                                 {
                                                     write_to_error_file("This file did not copy. Could not create directory:    " + song, obj.destination);
                                                     directoryNotCreatedCount++;
@@ -902,7 +902,7 @@ namespace UI01_MusicZen
             {
 
                 write_to_error_file(ex.Message, obj.destination);
-
+                throw;
             }
         }
 
@@ -1270,18 +1270,20 @@ namespace UI01_MusicZen
                 if (!FileExist(destination + "\\Info.txt"))
                 {
 
-                    StreamWriter createInfoFile = System.IO.File.AppendText(destination + "\\Info.txt");
+                    using (StreamWriter createInfoFile = System.IO.File.AppendText(destination + "\\Info.txt"))
+                    {
                    
-                    createInfoFile.WriteLine("**********************************");
-                    createInfoFile.WriteLine("*  MusicZEN - mp3 File Organizer *");
-                    createInfoFile.WriteLine("**********************************");
-                    createInfoFile.WriteLine(" ");
-                    createInfoFile.WriteLine(" ");
-                    createInfoFile.WriteLine(" MP3 FILE MOVE/COPY REPORT");
-                    createInfoFile.WriteLine("==================================================================");
-                    createInfoFile.WriteLine(" ");
-                    createInfoFile.WriteLine(fromError);
-                    createInfoFile.Close();
+                        createInfoFile.WriteLine("**********************************");
+                        createInfoFile.WriteLine("*  MusicZEN - mp3 File Organizer *");
+                        createInfoFile.WriteLine("**********************************");
+                        createInfoFile.WriteLine(" ");
+                        createInfoFile.WriteLine(" ");
+                        createInfoFile.WriteLine(" MP3 FILE MOVE/COPY REPORT");
+                        createInfoFile.WriteLine("==================================================================");
+                        createInfoFile.WriteLine(" ");
+                        createInfoFile.WriteLine(fromError);
+                        createInfoFile.Close();
+                    }
 
                 }
                 else if (FileExist(destination + "\\Info.txt"))
@@ -1291,25 +1293,29 @@ namespace UI01_MusicZen
 
                     if (lastWrite < DateTime.Today)
                     {
-                        StreamWriter appendFile = System.IO.File.AppendText(destination + "\\Info.txt");
-                        appendFile.WriteLine(" ");
-                        appendFile.WriteLine("**********************************");
-                        appendFile.WriteLine("*  MusicZEN - mp3 File Organizer *");
-                        appendFile.WriteLine("**********************************");
-                        appendFile.WriteLine(" ");
-                        appendFile.WriteLine(" ");
-                        appendFile.WriteLine(" MP3 FILE MOVE/COPY REPORT");
-                        appendFile.WriteLine("==================================================================");
-                        appendFile.WriteLine(" ");
-                        appendFile.WriteLine(fromError);
-                        appendFile.Close();
+                        using (StreamWriter appendFile = System.IO.File.AppendText(destination + "\\Info.txt"))
+                        {
+                            appendFile.WriteLine(" ");
+                            appendFile.WriteLine("**********************************");
+                            appendFile.WriteLine("*  MusicZEN - mp3 File Organizer *");
+                            appendFile.WriteLine("**********************************");
+                            appendFile.WriteLine(" ");
+                            appendFile.WriteLine(" ");
+                            appendFile.WriteLine(" MP3 FILE MOVE/COPY REPORT");
+                            appendFile.WriteLine("==================================================================");
+                            appendFile.WriteLine(" ");
+                            appendFile.WriteLine(fromError);
+                            appendFile.Close();
+                        }
 
                     }
                     else
                     {
-                        StreamWriter appendFile = System.IO.File.AppendText(destination + "\\Info.txt");
-                        appendFile.WriteLine(fromError);
-                        appendFile.Close();
+                        using (StreamWriter appendFile = System.IO.File.AppendText(destination + "\\Info.txt"))
+                        {
+                            appendFile.WriteLine(fromError);
+                            appendFile.Close();
+                        }
                     }
 
 
@@ -1429,10 +1435,9 @@ namespace UI01_MusicZen
             {
                 try
                 {
-                    processEmptyDirectory(directory);
+                    processEmptyDirectory(directory, destination);
 
                     var dirInfo = new DirectoryInfo(directory);
-                    dirInfo.Attributes = FileAttributes.Normal;
                     var dirFiles = dirInfo.GetFiles();
                     var binFiles = from f in dirFiles
                                    select f;
@@ -1447,11 +1452,12 @@ namespace UI01_MusicZen
                         visibleFiles = 1;
                     }
 
-                    if (visibleFiles == 0)
+                    if (visibleFiles == 0 && dirFiles.Length == 0)
                     {
                         if (Directory.GetDirectories(directory).Length == 0)
                         {
-                            Directory.Delete(directory, true);
+                            dirInfo.Attributes = FileAttributes.Normal;
+                            Directory.Delete(directory, false);
                         }
                     }
                 }
@@ -1505,7 +1511,7 @@ namespace UI01_MusicZen
                    });
                 Directory.GetDirectories(path)
                   .ToList()
-                  .ForEach(s => listSongs(s, files, "C:\\"));
+                  .ForEach(s => listSongs(s, files, destination));
 
             }
             catch (UnauthorizedAccessException ex)

@@ -739,11 +739,12 @@ namespace UI01_MusicZen
         private void write_to_error_log(string fromError)
     {
 
+        string logFile = Path.Combine(Path.GetDirectoryName(dir.xml), "log.txt");
         try
         {
-         if (!File.Exists("log.txt"))
+         if (!File.Exists(logFile))
          {
-             StreamWriter sw = (File.AppendText("log.txt"));
+             StreamWriter sw = (File.AppendText(logFile));
              sw.WriteLine("**********************************");
              sw.WriteLine("*  MusicZEN - MP3 File Organizer *");
              sw.WriteLine("**********************************");
@@ -756,13 +757,13 @@ namespace UI01_MusicZen
              sw.Close();
          }
 
-         else if (File.Exists("log.txt"))
+         else if (File.Exists(logFile))
          {
 
-             DateTime dt = System.IO.File.GetLastWriteTime("log.txt");
+             DateTime dt = System.IO.File.GetLastWriteTime(logFile);
              if (dt < DateTime.Today)
              {
-                 StreamWriter sw = (File.AppendText("log.txt"));
+                 StreamWriter sw = (File.AppendText(logFile));
                  sw.WriteLine(" ");
                  sw.WriteLine("---------------  ---------------  ---------------  ---------------");
                  sw.WriteLine(" ");
@@ -772,7 +773,7 @@ namespace UI01_MusicZen
              }
              else
              {
-                 StreamWriter sw = (File.AppendText("log.txt"));
+                 StreamWriter sw = (File.AppendText(logFile));
                  sw.WriteLine(DateTime.Now + " - " + fromError);
                  sw.Close();
              }
@@ -784,7 +785,7 @@ namespace UI01_MusicZen
 
 
         }
-        catch (System.IO.DirectoryNotFoundException e)
+        catch (Exception e) when (e is System.IO.IOException || e is UnauthorizedAccessException)
         {
 
             System.Windows.MessageBox.Show(e.Message);
