@@ -331,7 +331,7 @@ namespace UI01_MusicZen
 
                                                 }
 
-                                                catch (Exception ex) when ((ex.HResult & 0xFFFF) != 39 && (ex.HResult & 0xFFFF) != 112)
+                                                catch (Exception ex) when (!isDiskFull(ex))
                                                 {
                                                     write_to_error_file("This file did not moved. Could not create directory:    " + song, obj.destination);
                                                     directoryNotCreatedCount++;
@@ -362,7 +362,7 @@ namespace UI01_MusicZen
 
                                                 }
 
-                                                catch (Exception ex) when ((ex.HResult & 0xFFFF) != 39 && (ex.HResult & 0xFFFF) != 112)
+                                                catch (Exception ex) when (!isDiskFull(ex))
                                                 {
                                                     write_to_error_file("This file did not copy. Could not create directory:    " + song, obj.destination);
                                                     directoryNotCreatedCount++;
@@ -399,8 +399,7 @@ namespace UI01_MusicZen
                         }
                         catch (IOException ex)
                         {
-                            long hr = Marshal.GetHRForException(ex) & ((1 << 16) - 1);
-                            if (hr == 39 || hr == 112)
+                            if (isDiskFull(ex))
                             {
                                 MessageBox.Show(ex.Message, "MusicZen");
                                 break;
@@ -546,7 +545,7 @@ namespace UI01_MusicZen
 
                                                 }
 
-                                                catch (Exception ex) when ((ex.HResult & 0xFFFF) != 39 && (ex.HResult & 0xFFFF) != 112)
+                                                catch (Exception ex) when (!isDiskFull(ex))
                                                 {
                                                     write_to_error_file("This file did not moved. Could not create directory:    " + song, obj.destination);
                                                     directoryNotCreatedCount++;
@@ -576,7 +575,7 @@ namespace UI01_MusicZen
 
                                                 }
 
-                                                catch (Exception ex) when ((ex.HResult & 0xFFFF) != 39 && (ex.HResult & 0xFFFF) != 112)
+                                                catch (Exception ex) when (!isDiskFull(ex))
                                                 {
                                                     write_to_error_file("This file did not copy. Could not create directory:    " + song, obj.destination);
                                                     directoryNotCreatedCount++;
@@ -615,8 +614,7 @@ namespace UI01_MusicZen
                         }
                         catch (IOException ex)
                         {
-                            long hr = Marshal.GetHRForException(ex) & ((1 << 16) - 1);
-                            if (hr == 39 || hr == 112)
+                            if (isDiskFull(ex))
                             {
                                 MessageBox.Show(ex.Message, "MusicZen");
                                 break;
@@ -1249,6 +1247,17 @@ namespace UI01_MusicZen
             }
 
         }
+
+
+        //check for a full disk (ERROR_HANDLE_DISK_FULL, ERROR_DISK_FULL)
+        private bool isDiskFull(Exception ex)
+        {
+
+            long hr = Marshal.GetHRForException(ex) & ((1 << 16) - 1);
+            return hr == 39 || hr == 112;
+
+        }
+
 
 
         //check for existing file
