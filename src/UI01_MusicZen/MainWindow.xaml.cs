@@ -203,11 +203,11 @@ namespace UI01_MusicZen
                 
                 if (obj.numberBox1 == "1")
                 {
-                    int lN = 0;
-                    int lF = 0;
+                    int folderTagCount = 0;
+                    int fileTagCount = 0;
 
-                    string[] aTag = checkFolderLabels(ref lN);
-                    string[] fTag = checkFileLabels(ref lF);
+                    string[] folderTags = checkFolderLabels(ref folderTagCount);
+                    string[] fileTags = checkFileLabels(ref fileTagCount);
                     
 
                     foreach (string song in songListA)
@@ -262,7 +262,7 @@ namespace UI01_MusicZen
 
 
 
-                                string nSongPath = CreateNewSongPath2(aTag, artist, albumArtist, album, year, genre, song, obj.destination, ref flagger, lN);
+                                string nSongPath = CreateNewSongPath2(folderTags, artist, albumArtist, album, year, genre, song, obj.destination, ref flagger, folderTagCount);
 
 
 
@@ -277,7 +277,7 @@ namespace UI01_MusicZen
                                     CleanInput(ref nSongPath);
 
                                        //create new file name|  if we have no name this is an error
-                                    theSong = CreateFileName2(fTag, artist, albumArtist, album, year, genre, track, title, song, fileName, nSongPath, obj.source, obj.destination, lF);
+                                    theSong = CreateFileName2(fileTags, artist, albumArtist, album, year, genre, track, title, song, fileName, nSongPath, obj.source, obj.destination, fileTagCount);
 
 
                                     CleanInput(ref theSong);
@@ -2018,13 +2018,13 @@ namespace UI01_MusicZen
 
                 if (!(string.IsNullOrEmpty(tagDraggedOff)))
                 {
-                    Brush hcBrown = (Brush)brushConverter.ConvertFromString("#FFCAE4BB");
-                    droplabel.Background = hcBrown;
+                    Brush background = (Brush)brushConverter.ConvertFromString("#FFCAE4BB");
+                    droplabel.Background = background;
                 }
                 else
                 {
-                    Brush hcBrown = (Brush)brushConverter.ConvertFromString("#00FFFFFF");
-                    droplabel.Background = hcBrown;
+                    Brush background = (Brush)brushConverter.ConvertFromString("#00FFFFFF");
+                    droplabel.Background = background;
                 }
 
             }
@@ -2044,8 +2044,8 @@ namespace UI01_MusicZen
                 var res = DragDrop.DoDragDrop(droplabel, droplabel.Content, DragDropEffects.Move);
                 if (res != DragDropEffects.None)
                 {
-                    Brush hcBrown = (Brush)brushConverter.ConvertFromString("#00FFFFFF");
-                    droplabel.Background = hcBrown;
+                    Brush background = (Brush)brushConverter.ConvertFromString("#00FFFFFF");
+                    droplabel.Background = background;
                     droplabel.Content = "";
 
                 }
@@ -2070,8 +2070,8 @@ namespace UI01_MusicZen
                     if (!(string.IsNullOrEmpty(txt)))
                     {
                         BrushConverter brushConverter = new BrushConverter();
-                        Brush hcBrown = (Brush)brushConverter.ConvertFromString("#FFCAE4BB");
-                        dropLabel.Background = hcBrown;
+                        Brush background = (Brush)brushConverter.ConvertFromString("#FFCAE4BB");
+                        dropLabel.Background = background;
                     }
                 }
             }
@@ -2094,7 +2094,7 @@ namespace UI01_MusicZen
 
             try
             {
-                bool bt = Regex.IsMatch(genere, @"^[(]\d+[)]");
+                bool numericGenre = Regex.IsMatch(genere, @"^[(]\d+[)]");
 
 
                 if (string.IsNullOrEmpty(genere))
@@ -2104,7 +2104,7 @@ namespace UI01_MusicZen
 
 
                 }
-                else if (bt)
+                else if (numericGenre)
                 {
 
                     switch (genere)
@@ -2900,17 +2900,17 @@ namespace UI01_MusicZen
             string[] fileLabels = { obj.fileDropLabel1, obj.fileDropLabel2, obj.fileDropLabel3, obj.fileDropLabel4, obj.fileDropLabel5 };
             bool? folderBool = false;
             bool? fileBool = false;
-            foreach (string foldes in folderLabels)
+            foreach (string folderLabel in folderLabels)
             {
-                if (!String.IsNullOrEmpty(foldes))
+                if (!String.IsNullOrEmpty(folderLabel))
                 {
                     folderBool = true;
                     break;
                 }
             }
-            foreach (string fides in fileLabels)
+            foreach (string fileLabel in fileLabels)
             {
-                if (!String.IsNullOrEmpty(fides))
+                if (!String.IsNullOrEmpty(fileLabel))
                 {
                     fileBool = true;
                     break;
@@ -2985,7 +2985,7 @@ namespace UI01_MusicZen
                 }
             }
         }
-        private string[] checkFolderLabels(ref int fTag)
+        private string[] checkFolderLabels(ref int tagCount)
         {
             string[] labels = { obj.dropLabel1, obj.dropLabel2, obj.dropLabel3, obj.dropLabel4 };
             string[] retString = new string[4];
@@ -3000,8 +3000,8 @@ namespace UI01_MusicZen
                 {
                     if (!string.IsNullOrEmpty(label))
                     {
-                        retString[fTag] = label;
-                        fTag++;
+                        retString[tagCount] = label;
+                        tagCount++;
                     }
                 }
             }
@@ -3009,7 +3009,7 @@ namespace UI01_MusicZen
 
             return retString;
         }
-        private string[] checkFileLabels(ref int fTag)
+        private string[] checkFileLabels(ref int tagCount)
         {
             string[] fileLabels = { obj.fileDropLabel1, obj.fileDropLabel2, obj.fileDropLabel3, obj.fileDropLabel4, obj.fileDropLabel5 };
             string[] retString = new string[5];
@@ -3023,19 +3023,19 @@ namespace UI01_MusicZen
                 {
                     if (!string.IsNullOrEmpty(label))
                     {
-                        retString[fTag] = label;
-                        fTag++;
+                        retString[tagCount] = label;
+                        tagCount++;
                     }
                 }
             }
 
             return retString;
         }
-        private string CreateNewSongPath2(string[] fNames, string artist, string albumArtist, string album, string year, string genre, string s, string destination, ref string sflag, int fTag)
+        private string CreateNewSongPath2(string[] fNames, string artist, string albumArtist, string album, string year, string genre, string s, string destination, ref string sflag, int tagCount)
         {
             string songP;
 
-            if (fTag == 0 && fNames[0] == "destination")
+            if (tagCount == 0 && fNames[0] == "destination")
             {
                 songP = obj.destination;
                 return songP;
@@ -3043,11 +3043,11 @@ namespace UI01_MusicZen
 
             songP = obj.destination;
 
-            for (; fTag > 0; fTag--)
+            for (; tagCount > 0; tagCount--)
             {
-                string theBox = fNames[fTag - 1];
+                string tag = fNames[tagCount - 1];
 
-                switch (theBox)
+                switch (tag)
                 {
                     case "Artist":
                         songP = songP + "\\" + artist;
@@ -3071,13 +3071,13 @@ namespace UI01_MusicZen
             return songP;
 
         }
-        private string CreateFileName2(string[] fileNames, string artist, string albumArtist, string album, string year, string genre, string track, string title, string s, string fileName, string nSongPath, string source, string destination, int fTag)
+        private string CreateFileName2(string[] fileNames, string artist, string albumArtist, string album, string year, string genre, string track, string title, string s, string fileName, string nSongPath, string source, string destination, int tagCount)
         {
             string fileName2;
             string fName = "";
             string seperator = "";
 
-            if (fTag == 0 && fileNames[0] == "noRename")
+            if (tagCount == 0 && fileNames[0] == "noRename")
             {
                 fName = obj.fileName;
                 fileName2 = nSongPath + "\\" + fName;
@@ -3099,14 +3099,14 @@ namespace UI01_MusicZen
                 }
 
 
-                while (fTag > 0)
+                while (tagCount > 0)
                 {
-                    string theBox = fileNames[fTag - 1];
+                    string tag = fileNames[tagCount - 1];
 
-                    switch (theBox)
+                    switch (tag)
                     {
                         case "Artist":
-                            if (fTag == 1)
+                            if (tagCount == 1)
                             {
                                 fName = fName + artist;
                             }
@@ -3117,7 +3117,7 @@ namespace UI01_MusicZen
                             break;
 
                         case "Album":
-                            if (fTag == 1)
+                            if (tagCount == 1)
                             {
                                 fName = fName + album;
                             }
@@ -3128,7 +3128,7 @@ namespace UI01_MusicZen
                             break;
 
                         case "Year":
-                            if (fTag == 1)
+                            if (tagCount == 1)
                             {
                                 fName = fName + year;
                             }
@@ -3139,7 +3139,7 @@ namespace UI01_MusicZen
                             break;
 
                         case "Genre":
-                            if (fTag == 1)
+                            if (tagCount == 1)
                             {
                                 fName = fName + genre;
                             }
@@ -3151,7 +3151,7 @@ namespace UI01_MusicZen
 
                         case "Track":
                             CheckTrackNumber(ref track, s, source, destination);
-                            if (fTag == 1)
+                            if (tagCount == 1)
                             {
                                 fName = fName + track;
                             }
@@ -3163,7 +3163,7 @@ namespace UI01_MusicZen
 
                         case "Title":
                             CheckTitle(ref title, fileName, s, source, destination);
-                            if (fTag == 1)
+                            if (tagCount == 1)
                             {
                                 fName = fName + title;
                             }
@@ -3179,7 +3179,7 @@ namespace UI01_MusicZen
 
 
 
-                    fTag--;
+                    tagCount--;
                 }
 
                 fileNameCleanUp(ref fName);
@@ -3362,10 +3362,9 @@ namespace UI01_MusicZen
                 licenceForm.licenseType_label.Content = "Type: " + licType;
                 licenceForm.activate_canvas.Visibility = Visibility.Hidden;
                 licenceForm.licenseInfo_canvas.Visibility = Visibility.Visible;
-                string ove = Assembly.GetExecutingAssembly().GetName().Version.ToString();
+                string version = Assembly.GetExecutingAssembly().GetName().Version.ToString();
                 
-                string pVers = ove.Substring(0, 5);
-                licenceForm.versionNumber_label.Content = pVers;
+                licenceForm.versionNumber_label.Content = version.Substring(0, 5);
                 licenceForm.Show();
                 licenceForm.IsOpen = true;
             }

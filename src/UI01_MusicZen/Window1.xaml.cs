@@ -42,8 +42,8 @@ namespace UI01_MusicZen
 
             starter.RunWorkerAsync();
 
-            string title = Assembly.GetExecutingAssembly().GetName().Version.ToString();
-            string version = title.Substring(0, 5);
+            string fullVersion = Assembly.GetExecutingAssembly().GetName().Version.ToString();
+            string version = fullVersion.Substring(0, 5);
             version_textBlock.Text = version;
 
             Timer timer = new Timer();
@@ -56,8 +56,8 @@ namespace UI01_MusicZen
 
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
-            string title = Assembly.GetExecutingAssembly().GetName().Version.ToString();
-            string version = title.Substring(0, 3);
+            string fullVersion = Assembly.GetExecutingAssembly().GetName().Version.ToString();
+            string version = fullVersion.Substring(0, 3);
 
             version_textBlock.Text = "v " + version;
         }
