@@ -231,7 +231,7 @@ namespace UI01_MusicZen
                             {
 
                                 string parent = thisSong.Directory.ToString();
-                                string folderName = thisSong.Directory.Name.ToString();
+                                string folderName = thisSong.Directory.Name;
                                 string fileName = thisSong.Name;
 
                                 obj.fileName = thisSong.Name;
@@ -420,7 +420,7 @@ namespace UI01_MusicZen
 
                         //update progressBar
                         iFlag++;
-                        x = ((decimal)iFlag / (decimal)listCount) * 100;
+                        x = (iFlag / listCount) * 100;
                         int percentProgress = (int)x;
                         worker.ReportProgress(percentProgress, "Processing...");
 
@@ -458,7 +458,7 @@ namespace UI01_MusicZen
                             {
 
                                 string parent = thisSong.Directory.ToString();
-                                string folderName = thisSong.Directory.Name.ToString();
+                                string folderName = thisSong.Directory.Name;
                                 string fileName = thisSong.Name;
                                 string theSong = "";
 
@@ -635,7 +635,7 @@ namespace UI01_MusicZen
 
                         //update progressBar
                         iFlag++;
-                        x = ((decimal)iFlag / (decimal)listCount) * 100;
+                        x = (iFlag / listCount) * 100;
                         int percentProgress = (int)x;
                         worker.ReportProgress(percentProgress, "Processing...");
 
@@ -662,12 +662,12 @@ namespace UI01_MusicZen
                 {
                     if (worker.CancellationPending)
                     {
-                        x = ((decimal)iFlag / (decimal)songListA.Length) * 100;
+                        x = (iFlag / songListA.Length) * 100;
                         worker.ReportProgress((int)x, "Cancelled!");
                     }
                     else
                     {
-                        x = ((decimal)iFlag / (decimal)songListA.Length) * 100;
+                        x = (iFlag / songListA.Length) * 100;
                         worker.ReportProgress((int)x, "Done!");
                     }
                 }
@@ -1064,9 +1064,7 @@ namespace UI01_MusicZen
         //get source folder
         private string GetSourceFolder()
         {
-            string source = sourceFolder_txtbox.Text;
-
-            return source;
+            return sourceFolder_txtbox.Text;
         }
 
 
@@ -1074,8 +1072,7 @@ namespace UI01_MusicZen
         //get destination
         private string GetDestFolder()
         {
-            string dest = destinationFolder_txtbox.Text;
-            return dest;
+            return destinationFolder_txtbox.Text;
         }
 
 
@@ -1134,9 +1131,7 @@ namespace UI01_MusicZen
         private string CreateNewSongPath(string artist, string albumArtist, string album, string year, string genre, string s, string destination, ref string sflag, string nBox)
         {
             string songP;
-            string theBox;
-            theBox = nBox;
-            switch (theBox)
+            switch (nBox)
             {
                 case "0":
                     songP = destination + "\\" + artist + "\\" + album;
@@ -1199,8 +1194,7 @@ namespace UI01_MusicZen
 
             if (!string.IsNullOrEmpty(tNumber))
             {
-                string theF = flagger;
-                switch (theF)
+                switch (flagger)
                 {
                     case "0":
                         fileName2 = nSongPath + "\\" + tNumber + " - " + sTitle + ".mp3";
@@ -1486,9 +1480,7 @@ namespace UI01_MusicZen
 
         private DateTime getTime()
         {
-            DateTime timeStamp = DateTime.Now;
-
-            return timeStamp;
+            return DateTime.Now;
 
         }
 
@@ -1506,8 +1498,7 @@ namespace UI01_MusicZen
 
         private List<string> listSongs(string path, List<string> files, string destination = "C:\\")
         {
-            string extension;
-            extension = @"*.mp3";    //this extension can be changed to any standard format (.pdf, .doc, .exe, etc
+            string extension = @"*.mp3";    //this extension can be changed to any standard format (.pdf, .doc, .exe, etc
 
             //this loop builds the list of files in the directory indicated in Source Folder
             try
@@ -3198,8 +3189,7 @@ namespace UI01_MusicZen
             {
                 if (!String.IsNullOrEmpty(albumArtist))
                 {
-                    bool boo = String.Equals(artist, albumArtist, StringComparison.OrdinalIgnoreCase);
-                    if (boo == true)
+                    if (String.Equals(artist, albumArtist, StringComparison.OrdinalIgnoreCase))
                     {
                         fileNameCleanUp(ref artist);
                         return artist;
